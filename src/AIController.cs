@@ -138,6 +138,7 @@ public class AIController : MonoBehaviour {
 
     void UpdateAttackStateMachine()
     {
+        Anim.SetBool("Attacking", isAttacking);
     }
 
 	//send the character back to their original location and not encroach upon the player

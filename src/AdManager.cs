@@ -73,6 +73,11 @@ public class AdManager
 	public static bool isExitPressed = false;
 
 	public static void RequestAdmobBanner(){
+		AdManager handler = new AdManager();
+		bannerView = new BannerView(AdMob_BannerAd, AdSize.Banner, AdPosition.Bottom);
+		bannerView.OnAdLoaded += handler.HandleAdLoaded;
+		bannerView.OnAdFailedToLoad += handler.HandleAdFailedToLoad;
+		bannerView.LoadAd(new AdRequest.Builder().Build());
 	}
 	
 	public static void ShowAdmobBanner()
@@ -92,6 +97,7 @@ public class AdManager
 		// Banner loading and showing are skipped once ads are removed.
 		if(PreferenceManager.AdsRemoved == false) {
 			try {
+				RequestAdmobBanner();
 			} catch { }
 		}
 	}
@@ -99,6 +105,7 @@ public class AdManager
 	public static void showAdmob() {
 		if(PreferenceManager.AdsRemoved == false) {
 			try {
+				ShowAdmobBanner();
 			} catch { }
 		}
 	}
@@ -107,6 +114,7 @@ public class AdManager
 		try
 		{
 				Debug.Log("Banner is now Hide");
+				HideAdmobBanner();
 		} catch { }
 	}
 	

@@ -69,6 +69,10 @@ public class SingleJoyStickController : MonoBehaviour
         {
             return;
         }
+        joystick.Moved += OnMove;
+        joystick.FingerTouched += OnFingerTouched;
+        joystick.FingerLifted += OnFingerLifted;
+        joystick.TouchReference += OnTouchReference;
     }
 
     void OnDisable()
@@ -78,6 +82,10 @@ public class SingleJoyStickController : MonoBehaviour
         {
             return;
         }
+        joystick.Moved -= OnMove;
+        joystick.FingerTouched -= OnFingerTouched;
+        joystick.FingerLifted -= OnFingerLifted;
+        joystick.TouchReference -= OnTouchReference;
     }
 
     public void ResetControls()
