@@ -1,0 +1,9 @@
+public class Bonus
+{
+	public enum BonusType
+	{
+		NONE,
+		COINS,
+		CASH
+	}
+}
