@@ -3,8 +3,8 @@ using System.Collections;
 
 public class CameraEffects : MonoBehaviour
 {
-	public float shakeTime = 0.3f;
-	public float shakeAmount = 0.1f;
+	const float SHAKE_TIME = 0.3f;
+	const float SHAKE_AMOUNT = 0.1f;
 
 	public void fireShakeCamera()
 	{
@@ -14,9 +14,9 @@ public class CameraEffects : MonoBehaviour
 	IEnumerator shake()
 	{
 		Vector3 origin = transform.position;
-		for (float end = Time.time + shakeTime; Time.time < end; )
+		for (float end = Time.time + SHAKE_TIME; Time.time < end; )
 		{
-			transform.position = origin + new Vector3(Random.Range(-shakeAmount, shakeAmount), Random.Range(-shakeAmount, shakeAmount), 0);
+			transform.position = origin + new Vector3(Random.Range(-SHAKE_AMOUNT, SHAKE_AMOUNT), Random.Range(-SHAKE_AMOUNT, SHAKE_AMOUNT), 0);
 			yield return null;
 		}
 		transform.position = origin;

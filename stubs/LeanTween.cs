@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { linear, easeOutBounce, easeOutBack }
+public enum LeanTweenType { easeOutBounce, easeOutBack }
 
 public class LTDescr
 {
