@@ -13,7 +13,7 @@ public static class Scenes
 		Engine.RegisterScene("office environment", Office);
 	}
 
-	static T Make<T>(string name, Transform parent = null) where T : Component, new()
+	public static T Make<T>(string name, Transform parent = null) where T : Component, new()
 	{
 		var g = new GameObject(name);
 		g.transform.parent = parent;

@@ -38,11 +38,6 @@ public abstract class EngineTest
 		return log.ToString();
 	}
 
-	protected static T Make<T>(string name) where T : Component, new()
-	{
-		return new GameObject(name).AddComponent<T>();
-	}
-
 	protected static object Field(object target, string name)
 	{
 		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);

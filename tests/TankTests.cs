@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Scenes;
 
 // Jobs 13 to 22 of shared/JOBS.md, each on the few objects it needs.
 public class TankTests : EngineTest

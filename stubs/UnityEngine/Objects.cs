@@ -142,9 +142,11 @@ namespace UnityEngine
 
 		internal void Join()
 		{
-			Engine.scene.AddRange(Tree());
 			foreach (GameObject g in Tree())
+			{
+				Engine.scene.Add(g);
 				g.inScene = true;
+			}
 			if (live)
 				Toggle(true);
 		}
