@@ -4,8 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Tank drive: the move methods set speedLeft and speedRight, while FixedUpdate drives all six
-/// wheels from t_speed and t_brake set in ControlChanged.
+/// Tank drive: FixedUpdate drives all six wheels from t_speed and t_brake set in ControlChanged,
+/// adding speedLeft to the left wheels and speedRight to the right, as the move methods set them.
 /// </summary>
 public class ShipController : MonoBehaviour {
 
@@ -209,6 +209,10 @@ public class ShipController : MonoBehaviour {
                 t_brake = 0;
             }
         }
+        else
+        {
+            t_brake = 0;
+        }
 
         // Side input below 0.3 is a dead zone that keeps the rear wheels straight.
         if (change.x > 0.3 || change.x < -0.3f)
@@ -244,12 +248,12 @@ public class ShipController : MonoBehaviour {
                 speedRight /= 2;
             }
 
-            leftFront.motorTorque = t_speed;
-            leftMiddle.motorTorque = t_speed;
-            leftBack.motorTorque = t_speed;
-            rightFront.motorTorque = t_speed;
-            rightMiddle.motorTorque = t_speed;
-            rightBack.motorTorque = t_speed;
+            leftFront.motorTorque = t_speed + speedLeft;
+            leftMiddle.motorTorque = t_speed + speedLeft;
+            leftBack.motorTorque = t_speed + speedLeft;
+            rightFront.motorTorque = t_speed + speedRight;
+            rightMiddle.motorTorque = t_speed + speedRight;
+            rightBack.motorTorque = t_speed + speedRight;
 
             leftFront.brakeTorque = t_brake;
             leftMiddle.brakeTorque = t_brake;

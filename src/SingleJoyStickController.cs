@@ -181,12 +181,17 @@ public class SingleJoyStickController : MonoBehaviour
                             break;
                         }
                     }
+                    // A claimed finger that is gone from the touches, cancelled or its end missed,
+                    // is released like an ended one.
+                    if (FindMyFingerId() == -1)
+                    {
+                        isMouseDown = false;
+                        myFingerId = -1;
+                    }
                     // Motion is measured only while the claimed finger is still down, as the
                     // difference from its last position.
                     if (myFingerId != -1)
                     {
-                        // FindMyFingerId returns -1 if the finger is missing, and GetTouch(-1)
-                        // throws.
                         Vector3 pos = Input.GetTouch(FindMyFingerId()).position;
                         motion = pos - lastTouchPosition;
                         lastTouchPosition = pos;

@@ -40,6 +40,8 @@ public class Tank3DAnimator : MonoBehaviour
             if (index == Arrows.Length)
             {
                 index = 0;
+                // The last arrow stays shown for one step before all hide.
+                yield return new WaitForSeconds(1.0f / ArrowsPerSecond);
                 HideArrows();
             }
         }

@@ -56,16 +56,25 @@ public class TankTests : EngineTest
 		Tank();
 		Engine.Frame();
 		Assert.Equal(-1.8f, tank.rigidbody.centerOfMass.y);
+		tank.leftMiddle.rpm = 3;
+		tank.ControlChanged(new Vector3(0, -0.5f, 0));
+		tank.leftMiddle.rpm = 0;
 		tank.ControlChanged(new Vector3(0, 0.5f, 0));
 		Engine.Frame();
 		foreach (WheelCollider wheel in new[] { tank.leftFront, tank.leftMiddle, tank.leftBack, tank.rightFront, tank.rightMiddle, tank.rightBack })
+		{
 			Assert.Equal(250, wheel.motorTorque);
+			Assert.Equal(0, wheel.brakeTorque);
+		}
 		tank.moveBackward();
 		Assert.Equal(-333.33f, Speed("speedLeft"), 2);
 		tank.toFollow.transform.eulerAngles = new Vector3(0, 90, 0);
 		tank.followTurret();
 		Assert.Equal(525, Speed("speedLeft"), 2);
 		Assert.Equal(-500, Speed("speedRight"), 2);
+		Engine.Frame();
+		Assert.Equal(775, tank.leftBack.motorTorque, 2);
+		Assert.Equal(-250, tank.rightBack.motorTorque, 2);
 		tank.turnTurretRight();
 		Assert.Equal(90.5f, TurretAngle(), 2);
 		tank.fireGuidedRocket();
@@ -146,6 +155,13 @@ public class TankTests : EngineTest
 		Assert.Equal(500, tank.leftFront.motorTorque);
 		Assert.True(sounds.TankMove.isPlaying);
 		Assert.Equal(0.5f, TurretAngle(), 2);
+		Input.touches.RemoveAt(1);
+		Engine.Frame();
+		Input.touches.Add(Finger(2, TouchPhase.Began, 500, 300));
+		Engine.Frame();
+		Input.touches[1] = Finger(2, TouchPhase.Moved, 740, 300);
+		Engine.Frame();
+		Assert.Equal(1, TurretAngle(), 2);
 	}
 
 	[Fact]
@@ -231,7 +247,7 @@ public class TankTests : EngineTest
 		Engine.Run(0.3f);
 		Assert.True(animator.Arrows[0].gameObject.activeSelf);
 		Assert.False(animator.Arrows[1].gameObject.activeSelf);
-		Engine.Run(0.25f);
+		Engine.Run(0.5f);
 		Assert.False(animator.Arrows[0].gameObject.activeSelf);
 		animator.enabled = false;
 		Assert.True(animator.Arrows[0].gameObject.activeSelf && animator.Arrows[1].gameObject.activeSelf);
