@@ -17,6 +17,7 @@ public class AIController : MonoBehaviour {
 	public bool isDead;
     public bool isAttacking;
     int attackID;
+    IEnumerator attackRoutine;
 
     public float AttackThreshold = 2.0f;
     public float runThreshold = 4.0f;
@@ -31,7 +32,7 @@ public class AIController : MonoBehaviour {
         agent.enabled = false;
         yield return new WaitForFixedUpdate();
         agent.enabled = true;
-        StartCoroutine(RandomAttack());
+        StartCoroutine(attackRoutine = RandomAttack());
     }
     void Update()
     {
@@ -66,7 +67,7 @@ public class AIController : MonoBehaviour {
                 if (agent && agent.enabled)
                 {
                     agent.SetDestination(player.transform.position);
-                    Anim.SetBool("IsAngry", false);
+                    Anim.SetBool("IsAngry", true);
                 }
                 var speed = 2.0f;
                 var rotation = Quaternion.LookRotation(player.transform.position - gameObject.transform.position);
@@ -118,8 +119,8 @@ public class AIController : MonoBehaviour {
     }
     public void stopRandomAttack()
     {
-        // StopCoroutine receives a newly created enumerator rather than the one started in Start.
-        StopCoroutine(RandomAttack());
+        // Stops the attack loop that Start began.
+        StopCoroutine(attackRoutine);
 	}
 	
 	//called by the animation controller once the animation is at the attack setting

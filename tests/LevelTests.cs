@@ -72,6 +72,11 @@ public class LevelTests : EngineTest
 		Assert.True(enemy.Anim.GetBool("Attacking"));
 		enemy.OnAttackEnd();
 		Assert.False(enemy.Anim.GetBool("Attacking"));
+		enemy.stopRandomAttack();
+		player.transform.position = enemy.transform.position + new Vector3(1, 0, 0);
+		Engine.Run(7);
+		Assert.True(enemy.isAttacking);
+		Assert.False(enemy.Anim.GetBool("TriggerAttack"));
 	}
 
 	[Fact]
