@@ -260,6 +260,8 @@ public class AdManager
 	public static void LoadMopubVideo()
 	{
 		Debug.Log("AD_LOG: ADManager.LoadMopubVideo");
+		if(PreferenceManager.AdsRemoved)
+			return;
 		if(MoPubManager.INTERSTITIAL_AD_STATE != MoPubManager.INTERSTITIAL_STATES.LOADED && MoPubManager.INTERSTITIAL_AD_STATE != MoPubManager.INTERSTITIAL_STATES.LOADING)
 		{
 			Debug.Log("AD_LOG: Loading Interstitial. Ad State: " + MoPubManager.INTERSTITIAL_AD_STATE);

@@ -357,7 +357,7 @@ public class MainMenu : MonoBehaviour
 			
 			mEnergyBar.updateBar(EnergyManager.EnergyValue);
 		}
-		else if(PreferenceManager.getPlayerCash() < 10)
+		else if(PreferenceManager.getPlayerCoins() < 10)
 		{
 			StorePrefab.GetComponent<NewStoreScript>().ShowInAppPanel(true);
 			OnEnergyRefillCanceled();
@@ -405,6 +405,7 @@ public class MainMenu : MonoBehaviour
 		// Yes and No both set HasRatedUs so the prompt never returns. Later leaves it unset, so
 		// the prompt can show again at the next qualifying level.
 		PreferenceManager.HasRatedUs = true;
+		RateUs.MoveToPostion(1);
 		SetIgnoreInput(false);
 		Application.OpenURL("market://details?id=com.example.game");
 	}

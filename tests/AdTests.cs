@@ -20,7 +20,7 @@ public class AdTests : EngineTest
 	}
 
 	[Fact]
-	public void NoRequestWhileOneLoadsNorAnInterstitialOnceAdsAreRemoved()
+	public void NoRequestWhileOneLoadsNorOnceAdsAreRemoved()
 	{
 		MoPubManager.INTERSTITIAL_AD_STATE = States.LOADING;
 		Assert.DoesNotContain("requested", Log(AdManager.LoadMopubInterstitial));
@@ -28,7 +28,7 @@ public class AdTests : EngineTest
 		MoPubManager.INTERSTITIAL_AD_STATE = States.NONE;
 		PreferenceManager.AdsRemoved = true;
 		Assert.DoesNotContain("requested", Log(AdManager.LoadMopubInterstitial));
-		Assert.Contains("requested", Log(AdManager.LoadMopubVideo));
+		Assert.DoesNotContain("requested", Log(AdManager.LoadMopubVideo));
 	}
 
 	[Fact]
