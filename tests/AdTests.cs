@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using States = MoPubManager.INTERSTITIAL_STATES;
 
-// Jobs 23 to 25 of shared/JOBS.md.
+// The ads: the MoPub rotation, the AdMob banner and the Upsight placements.
 public class AdTests : EngineTest
 {
 	[Fact]

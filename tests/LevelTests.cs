@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 10 to 12 of shared/JOBS.md, on the example's "office environment" scene.
+// The level: spawning, the enemy and health, on the example's "office environment" scene.
 public class LevelTests : EngineTest
 {
 	GameObject player;

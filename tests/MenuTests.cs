@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 1 to 9 of shared/JOBS.md, on the example's "menu" scene.
+// The main menu, on the example's "menu" scene.
 public class MenuTests : EngineTest
 {
 	MainMenu menu;

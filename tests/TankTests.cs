@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Scenes;
 
-// Jobs 13 to 22 of shared/JOBS.md, each on the few objects it needs.
+// The tank, its controls, sounds, camera, hint arrows and effects, each on the few objects it needs.
 public class TankTests : EngineTest
 {
 	ShipController tank;
