@@ -169,7 +169,6 @@ public class AIController : MonoBehaviour {
              if(agent && agent.enabled){
                  agent.SetDestination(other.transform.position);
              }
-			var speed = 2.0f;
 		}
 
 	}

@@ -33,7 +33,6 @@ public class DestroyBullet : MonoBehaviour {
             transform.Rotate(0.0f, 0.0f, 1000.0f * Time.deltaTime);
             if (Time.time > creationTime + lifeTime)
             {                
-                Vector3 gernadePosition = transform.position;
                 this.Recycle();
             }
             yield return null;

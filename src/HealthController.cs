@@ -54,7 +54,7 @@ public class HealthController : MonoBehaviour {
 		if (healthBar != null) {
 			// Bar width is the fraction of health left, for example 25 of 100 gives an x scale of
 			// 0.25.
-			healthBar.transform.localScale = new Vector3 ((float)health / (float)totalHealth, 1, 1);
+			healthBar.transform.localScale = new Vector3 (health / totalHealth, 1, 1);
 		}
 		if (gameObject.CompareTag (Constants.TANK3D_TAG_PLAYER)) {
 				
@@ -71,7 +71,7 @@ public class HealthController : MonoBehaviour {
 				
 				
 			}
-		FindObjectOfType<HudScript> ().onPlayerHit ((float)health, (float)totalHealth);
+		FindObjectOfType<HudScript> ().onPlayerHit (health, totalHealth);
 
 		}
 

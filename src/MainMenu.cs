@@ -111,9 +111,9 @@ public class MainMenu : MonoBehaviour
 		int lvl = PreferenceManager.getXP_LEVEL(out currentPoints,out allocatedPoints);
 
 		levelNumber.text = "" + lvl;
-		// Float casts avoid integer division, which would give 0 below a full bar. For example, 30
+		// The float cast avoids integer division, which would give 0 below a full bar. For example, 30
 		// of 120 points gives a width of 0.25.
-		levelBar.transform.localScale = new Vector3((float)currentPoints / (float)allocatedPoints,1,1);
+		levelBar.transform.localScale = new Vector3((float)currentPoints / allocatedPoints,1,1);
 
 		InAppHandler.initialize();
 		reloadCash();
