@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class EnergyManager
 {
-	const int MAX_ENERGY = 10;
+	public const int MAX_ENERGY = 10;
 
 	public static int EnergyValue
 	{

@@ -334,9 +334,9 @@ public class MainMenu : MonoBehaviour
 	{
 		isEnergyView = true;
 		// Energy of 10 counts as full, and the refill button shows only below that.
-		energyFillButton.SetActive(EnergyManager.EnergyValue < 10f);
+		energyFillButton.SetActive(EnergyManager.EnergyValue < EnergyManager.MAX_ENERGY);
 		
-		if(EnergyManager.EnergyValue == 10f)
+		if(EnergyManager.EnergyValue == EnergyManager.MAX_ENERGY)
 		{
 			energyFillText.text = "YOUR ENERGY IS CURRENTLY FULL";
 		}
