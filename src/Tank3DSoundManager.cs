@@ -69,12 +69,12 @@ public class Tank3DSoundManager : MonoBehaviour
         }
     }
 
-    IEnumerator DelayedPlay(AudioSource clip, float time, float time2)
+    IEnumerator DelayedPlay(AudioSource source, float time, float time2)
     {
         yield return new WaitForSeconds(time);
-        clip.PlayOneShot(clip.clip);
+        source.PlayOneShot(source.clip);
         yield return new WaitForSeconds(time2);
-        clip.PlayOneShot(clip.clip);
+        source.PlayOneShot(source.clip);
     }
 
     public void Stop(Sound sound)
